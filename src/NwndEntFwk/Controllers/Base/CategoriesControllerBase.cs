@@ -49,7 +49,7 @@ namespace NwndEntFwk.Controllers.Base
             {
                 try
                 {
-                    this.AddEditCategories(viewModel, CrudOperation.Create);
+                    this.AddEditCategories(viewModel, CrudOperation.Add);
                     if (this.Url.IsLocalUrl(returnUrl))
                     {
                         return this.Redirect(returnUrl);
@@ -78,7 +78,7 @@ namespace NwndEntFwk.Controllers.Base
             return this.View(new CategoriesViewModel()
             {
                 CategoriesModel = null,
-                Operation = CrudOperation.Create,
+                Operation = CrudOperation.Add,
                 ViewControllerName = "Categories",
                 ViewActionName = "Add",
                 ViewReturnUrl = "/Categories/ListCrudRedirect"
@@ -235,7 +235,7 @@ namespace NwndEntFwk.Controllers.Base
         {
             if (this.ModelState.IsValid)
             {
-                CrudOperation theOperation = CrudOperation.Create;
+                CrudOperation theOperation = CrudOperation.Add;
                 if (inputSubmit == "Update") theOperation = CrudOperation.Update;
                 try
                 {
@@ -290,7 +290,7 @@ namespace NwndEntFwk.Controllers.Base
                 CategoriesModel = model
             };
 
-            this.AddEditCategories(param, CrudOperation.Create, true);
+            this.AddEditCategories(param, CrudOperation.Add, true);
 
             return this.Json("");
         }
@@ -429,7 +429,7 @@ namespace NwndEntFwk.Controllers.Base
 
             Categories objCategories;
             
-            if (operation == CrudOperation.Create) objCategories = new Categories();
+            if (operation == CrudOperation.Add) objCategories = new Categories();
 
             else objCategories = CategoriesBase.SelectByPrimaryKey(model.CategoryID);
             
@@ -437,7 +437,7 @@ namespace NwndEntFwk.Controllers.Base
             objCategories.CategoryName = model.CategoryName;
             objCategories.Description = model.Description;
             
-            if (operation == CrudOperation.Create) objCategories.Insert();
+            if (operation == CrudOperation.Add) objCategories.Insert();
             
             else objCategories.Update();
         }

@@ -1,0 +1,11 @@
+namespace NwndEntFwk.Controllers
+{
+    using NwndEntFwk.Controllers.Base;
+
+    /// <summary>
+    /// Categories Controller
+    /// </summary>
+    public class CategoriesController : CategoriesControllerBase
+    {
+    }
+}
