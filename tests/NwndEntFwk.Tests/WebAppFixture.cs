@@ -41,6 +41,20 @@ namespace NwndEntFwk.Tests
         }
 
         /// <summary>
+        /// GET each page of an entity that every entity has, with a row's id for Update and Details
+        /// </summary>
+        /// <param name="entity">Controller name</param>
+        /// <param name="id">Primary key of a row</param>
+        /// <returns>Task</returns>
+        public async Task AssertPagesAnswer(string entity, int id)
+        {
+            foreach (string page in new[] { "Index", "Add", "Update/" + id, "Details/" + id, "Unbound", "ListCrudRedirect", "ListReadOnly", "ListCrud", "ListSearch", "ListScrollLoad", "ListInline", "ListForeach" })
+            {
+                await this.GetPage("/" + entity + "/" + page);
+            }
+        }
+
+        /// <summary>
         /// POST a form with the antiforgery token of the page that shows it
         /// </summary>
         /// <param name="formUrl">Url of the page with the form</param>
