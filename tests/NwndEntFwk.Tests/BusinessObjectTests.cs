@@ -60,6 +60,7 @@ namespace NwndEntFwk.Tests
             new Categories { CategoryName = "B " + tag + " two" }.Insert();
 
             Assert.Equal(2, CategoriesBase.GetRecordCountDynamicWhere(null, tag));
+            Assert.Equal(first, CategoriesBase.SelectAllDynamicWhere(null, "a " + tag.ToUpper() + " ONE").Single().CategoryID);
             Assert.Equal(first, CategoriesBase.SelectAllDynamicWhere(first, tag).Single().CategoryID);
             Assert.Equal(CategoriesBase.GetRecordCount(), CategoriesBase.GetRecordCountDynamicWhere(null, string.Empty));
             Assert.Single(CategoriesBase.SelectSkipAndTakeDynamicWhere(null, tag, 1, 1, "CategoryName"), e => e.CategoryName.StartsWith("B "));

@@ -67,6 +67,7 @@ namespace NwndEntFwk.Tests
 
             int supplierID = new Suppliers { CompanyName = "Gai paturage" }.Insert();
             int categoryID = new Categories { CategoryName = "Cheeses" }.Insert();
+            Assert.Contains("Gai paturage", await this.app.GetPage("/Products/Unbound"));
             HttpResponseMessage added = await this.app.PostForm("/Products/Add", "/Products/Add", new Dictionary<string, string>
             {
                 ["ProductsModel.ProductName"] = "Raclette",

@@ -392,6 +392,8 @@ namespace NwndEntFwk.Controllers.Base
             viewModel.ProductsModel = null;
             viewModel.ViewControllerName = "Products";
             viewModel.ViewActionName = "Unbound";
+            viewModel.SuppliersDropDownListData = SuppliersBase.SelectSuppliersDropDownListData();
+            viewModel.CategoriesDropDownListData = CategoriesBase.SelectCategoriesDropDownListData();
             viewModel.ViewReturnUrl = "/" + "Home";
             return viewModel;
         }

@@ -148,7 +148,7 @@ namespace NwndEntFwkAPI.BusinessObject.Base
         {
             query = query.AsNoTracking();
             if (categoryID != null) query = query.Where(e => e.CategoryID == categoryID);
-            if (!string.IsNullOrEmpty(categoryName)) query = query.Where(e => e.CategoryName.Contains(categoryName));
+            if (!string.IsNullOrEmpty(categoryName)) query = query.Where(e => EF.Functions.Like(e.CategoryName, "%" + categoryName + "%"));
             return query;
         }
     }

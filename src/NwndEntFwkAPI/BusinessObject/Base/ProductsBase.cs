@@ -204,10 +204,10 @@ namespace NwndEntFwkAPI.BusinessObject.Base
         {
             query = query.AsNoTracking();
             if (productID != null) query = query.Where(e => e.ProductID == productID);
-            if (!string.IsNullOrEmpty(productName)) query = query.Where(e => e.ProductName.Contains(productName));
+            if (!string.IsNullOrEmpty(productName)) query = query.Where(e => EF.Functions.Like(e.ProductName, "%" + productName + "%"));
             if (supplierID != null) query = query.Where(e => e.SupplierID == supplierID);
             if (categoryID != null) query = query.Where(e => e.CategoryID == categoryID);
-            if (!string.IsNullOrEmpty(quantityPerUnit)) query = query.Where(e => e.QuantityPerUnit.Contains(quantityPerUnit));
+            if (!string.IsNullOrEmpty(quantityPerUnit)) query = query.Where(e => EF.Functions.Like(e.QuantityPerUnit, "%" + quantityPerUnit + "%"));
             if (unitPrice != null) query = query.Where(e => e.UnitPrice == unitPrice);
             if (unitsInStock != null) query = query.Where(e => e.UnitsInStock == unitsInStock);
             if (unitsOnOrder != null) query = query.Where(e => e.UnitsOnOrder == unitsOnOrder);

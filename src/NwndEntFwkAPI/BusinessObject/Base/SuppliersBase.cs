@@ -104,16 +104,16 @@ namespace NwndEntFwkAPI.BusinessObject.Base
         {
             query = query.AsNoTracking();
             if (supplierID != null) query = query.Where(e => e.SupplierID == supplierID);
-            if (!string.IsNullOrEmpty(companyName)) query = query.Where(e => e.CompanyName.Contains(companyName));
-            if (!string.IsNullOrEmpty(contactName)) query = query.Where(e => e.ContactName.Contains(contactName));
-            if (!string.IsNullOrEmpty(contactTitle)) query = query.Where(e => e.ContactTitle.Contains(contactTitle));
-            if (!string.IsNullOrEmpty(address)) query = query.Where(e => e.Address.Contains(address));
-            if (!string.IsNullOrEmpty(city)) query = query.Where(e => e.City.Contains(city));
-            if (!string.IsNullOrEmpty(region1)) query = query.Where(e => e.Region1.Contains(region1));
-            if (!string.IsNullOrEmpty(postalCode)) query = query.Where(e => e.PostalCode.Contains(postalCode));
-            if (!string.IsNullOrEmpty(country)) query = query.Where(e => e.Country.Contains(country));
-            if (!string.IsNullOrEmpty(phone)) query = query.Where(e => e.Phone.Contains(phone));
-            if (!string.IsNullOrEmpty(fax)) query = query.Where(e => e.Fax.Contains(fax));
+            if (!string.IsNullOrEmpty(companyName)) query = query.Where(e => EF.Functions.Like(e.CompanyName, "%" + companyName + "%"));
+            if (!string.IsNullOrEmpty(contactName)) query = query.Where(e => EF.Functions.Like(e.ContactName, "%" + contactName + "%"));
+            if (!string.IsNullOrEmpty(contactTitle)) query = query.Where(e => EF.Functions.Like(e.ContactTitle, "%" + contactTitle + "%"));
+            if (!string.IsNullOrEmpty(address)) query = query.Where(e => EF.Functions.Like(e.Address, "%" + address + "%"));
+            if (!string.IsNullOrEmpty(city)) query = query.Where(e => EF.Functions.Like(e.City, "%" + city + "%"));
+            if (!string.IsNullOrEmpty(region1)) query = query.Where(e => EF.Functions.Like(e.Region1, "%" + region1 + "%"));
+            if (!string.IsNullOrEmpty(postalCode)) query = query.Where(e => EF.Functions.Like(e.PostalCode, "%" + postalCode + "%"));
+            if (!string.IsNullOrEmpty(country)) query = query.Where(e => EF.Functions.Like(e.Country, "%" + country + "%"));
+            if (!string.IsNullOrEmpty(phone)) query = query.Where(e => EF.Functions.Like(e.Phone, "%" + phone + "%"));
+            if (!string.IsNullOrEmpty(fax)) query = query.Where(e => EF.Functions.Like(e.Fax, "%" + fax + "%"));
             return query;
         }
     }
