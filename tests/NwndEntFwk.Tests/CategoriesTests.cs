@@ -49,14 +49,18 @@ namespace NwndEntFwk.Tests
         }
 
         [Fact]
-        public async Task ListInlineUpdateWritesTheRowAndDeleteRemovesIt()
+        public async Task ListInlineUpdateWritesTheRowAndDeleteWithTheTokenRemovesIt()
         {
             int id = new Categories { CategoryName = "Seafood" }.Insert();
 
             (await this.app.Client.PostAsJsonAsync("/Categories/ListInlineUpdate", new { CategoryID = id, CategoryName = "Seaweed", Description = "Kelp" })).EnsureSuccessStatusCode();
             Assert.Equal("Kelp", CategoriesBase.SelectByPrimaryKey(id).Description);
 
-            HttpResponseMessage deleted = await this.app.Client.PostAsync("/Categories/Delete/" + id, null);
+            HttpResponseMessage forged = await this.app.Client.PostAsync("/Categories/Delete/" + id, null);
+            Assert.Equal(HttpStatusCode.BadRequest, forged.StatusCode);
+            Assert.NotNull(CategoriesBase.SelectByPrimaryKey(id));
+
+            HttpResponseMessage deleted = await this.app.PostForm("/Categories/ListCrudRedirect", "/Categories/Delete/" + id, new Dictionary<string, string>());
             Assert.Equal("true", await deleted.Content.ReadAsStringAsync());
             Assert.Null(CategoriesBase.SelectByPrimaryKey(id));
         }

@@ -3,6 +3,7 @@ namespace NwndEntFwk.Tests
     using System;
     using System.Collections.Generic;
     using System.Linq;
+    using System.Net;
     using System.Net.Http;
     using System.Text.Json;
     using System.Threading.Tasks;
@@ -60,7 +61,7 @@ namespace NwndEntFwk.Tests
         }
 
         [Fact]
-        public async Task AddShowsTheErrorOfAnEmptyNameThenStoresTheHiddenFieldsAndRedirects()
+        public async Task AddShowsTheErrorOfAnEmptyNameThenStoresTheHiddenFieldsAndDeleteNeedsTheToken()
         {
             HttpResponseMessage invalid = await this.app.PostForm("/Products/Add", "/Products/Add", new Dictionary<string, string> { ["ProductsModel.ProductName"] = string.Empty });
             Assert.Contains("The Product Name field is required.", await invalid.Content.ReadAsStringAsync());
@@ -83,6 +84,10 @@ namespace NwndEntFwk.Tests
             Assert.Null(product.UnitsOnOrder);
             Assert.Equal(categoryID, product.CategoryID);
             Assert.True(product.Discontinued);
+
+            Assert.Equal(HttpStatusCode.BadRequest, (await this.app.Client.PostAsync("/Products/Delete/" + product.ProductID, null)).StatusCode);
+            await this.app.PostForm("/Products/ListCrudRedirect", "/Products/Delete/" + product.ProductID, new Dictionary<string, string>());
+            Assert.Empty(ProductsBase.SelectProductsCollectionBySupplierID(supplierID));
         }
 
         [Fact]

@@ -3,6 +3,7 @@ namespace NwndEntFwk.Tests
     using System;
     using System.Collections.Generic;
     using System.Linq;
+    using System.Net;
     using System.Net.Http;
     using System.Text.Json;
     using System.Threading.Tasks;
@@ -33,7 +34,7 @@ namespace NwndEntFwk.Tests
         }
 
         [Fact]
-        public async Task AddShowsTheErrorOfAnEmptyCompanyNameThenInsertsAndRedirects()
+        public async Task AddShowsTheErrorOfAnEmptyCompanyNameThenInsertsAndDeleteNeedsTheToken()
         {
             HttpResponseMessage invalid = await this.app.PostForm("/Suppliers/Add", "/Suppliers/Add", new Dictionary<string, string> { ["SuppliersModel.CompanyName"] = string.Empty });
             Assert.Contains("The Company Name field is required.", await invalid.Content.ReadAsStringAsync());
@@ -41,7 +42,12 @@ namespace NwndEntFwk.Tests
             string company = "Leka " + Guid.NewGuid();
             HttpResponseMessage added = await this.app.PostForm("/Suppliers/Add", "/Suppliers/Add", new Dictionary<string, string> { ["SuppliersModel.CompanyName"] = company, ["SuppliersModel.City"] = "Singapore" });
             Assert.Equal("/Suppliers/ListCrudRedirect", added.Headers.Location.OriginalString);
-            Assert.Equal("Singapore", SuppliersBase.SelectSkipAndTakeDynamicWhere(null, company, null, null, null, null, null, null, null, null, null, 10, 0, string.Empty).Single().City);
+            Suppliers supplier = SuppliersBase.SelectSkipAndTakeDynamicWhere(null, company, null, null, null, null, null, null, null, null, null, 10, 0, string.Empty).Single();
+            Assert.Equal("Singapore", supplier.City);
+
+            Assert.Equal(HttpStatusCode.BadRequest, (await this.app.Client.PostAsync("/Suppliers/Delete/" + supplier.SupplierID, null)).StatusCode);
+            await this.app.PostForm("/Suppliers/ListInline", "/Suppliers/Delete/" + supplier.SupplierID, new Dictionary<string, string>());
+            Assert.Empty(SuppliersBase.SelectSkipAndTakeDynamicWhere(null, company, null, null, null, null, null, null, null, null, null, 10, 0, string.Empty));
         }
 
         [Fact]

@@ -164,6 +164,7 @@ namespace NwndEntFwk.Controllers.Base
         /// <param name="returnUrl">Return url</param>
         /// <returns>action result</returns>
         [HttpPost]
+        [ValidateAntiForgeryToken]
         public IActionResult Delete(int id, CategoriesViewModel viewModel, string returnUrl)
         {
             CategoriesBase.Delete(id);

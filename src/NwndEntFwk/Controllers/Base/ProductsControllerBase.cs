@@ -149,6 +149,7 @@ namespace NwndEntFwk.Controllers.Base
 
         #region Delete
         [HttpPost]
+        [ValidateAntiForgeryToken]
         public IActionResult Delete(int id, ProductsViewModel viewModel, string returnUrl)
         {
             ProductsBase.Delete(id);

@@ -170,6 +170,7 @@ namespace NwndEntFwk.Controllers.Base
 
         // POST: Suppliers/Delete
         [HttpPost]
+        [ValidateAntiForgeryToken]
         public IActionResult Delete(int id, SuppliersViewModel viewModel, string returnUrl)
         {
             SuppliersBase.Delete(id);

@@ -58,10 +58,10 @@ function equalFilter(field, value) {
     return JSON.stringify({ groupOp: "AND", rules: [{ field: field, op: "eq", data: String(value) }] });
 }
 
-// Delete a row of the page's grid, then reload it
+// Delete a row of the page's grid with the page's antiforgery token, then reload it
 function deleteRow(id) {
     if (id == null) return;
-    $.post("/" + entity + "/Delete/" + id)
+    $.post("/" + entity + "/Delete/" + id, { __RequestVerificationToken: $("input[name=__RequestVerificationToken]").val() })
         .done(function () { $("#grid").trigger("reloadGrid"); })
         .fail(function () { alert("The row was not deleted."); });
 }
