@@ -395,7 +395,7 @@ namespace NwndEntFwk.Controllers.Base
             viewModel.ViewActionName = "Unbound";
             viewModel.SuppliersDropDownListData = SuppliersBase.SelectSuppliersDropDownListData();
             viewModel.CategoriesDropDownListData = CategoriesBase.SelectCategoriesDropDownListData();
-            viewModel.ViewReturnUrl = "/" + "Home";
+            viewModel.ViewReturnUrl = "/Home";
             return viewModel;
         }
         #endregion
@@ -554,7 +554,7 @@ namespace NwndEntFwk.Controllers.Base
         {
 
 
-            int qc = -1;
+            int noFilterValue = -1;
 
             int? productID = null;
             string productName = string.Empty;
@@ -593,19 +593,19 @@ namespace NwndEntFwk.Controllers.Base
                     if (f["field"].Value.ToLower() == "discontinued")
                         discontinued = Convert.ToBoolean(f["data"].Value);
                 }
-                if (productID == qc)
+                if (productID == noFilterValue)
                     productID = null;
-                if (supplierID == qc)
+                if (supplierID == noFilterValue)
                     supplierID = null;
-                if (categoryID == qc)
+                if (categoryID == noFilterValue)
                     categoryID = null;
-                if (unitPrice == qc)
+                if (unitPrice == noFilterValue)
                     unitPrice = null;
-                if (unitsInStock == qc)
+                if (unitsInStock == noFilterValue)
                     unitsInStock = null;
-                if (unitsOnOrder == qc)
+                if (unitsOnOrder == noFilterValue)
                     unitsOnOrder = null;
-                if (reorderLevel == qc)
+                if (reorderLevel == noFilterValue)
                     reorderLevel = null;
             }
             int _totalRecords = ProductsBase.GetRecordCountDynamicWhere(productID
@@ -715,8 +715,8 @@ namespace NwndEntFwk.Controllers.Base
 
         public IActionResult GridDataGroupedBySupplierID(string sidx, string sord, int page, int rows)
         {
-            string desc = "CompanyName asc, ";
-            sidx = sidx.Replace(desc, "");
+            string groupSortPrefix = "CompanyName asc, ";
+            sidx = sidx.Replace(groupSortPrefix, "");
             int _totalRecords = ProductsBase.GetRecordCount();
             int startRowIndex = (page * rows) - rows;
             var lstProducts = ProductsBase.SelectSkipAndTake(rows, startRowIndex, sidx + " " + sord, true);
@@ -764,8 +764,8 @@ namespace NwndEntFwk.Controllers.Base
 
         public IActionResult GridDataGroupedByCategoryID(string sidx, string sord, int page, int rows)
         {
-            string desc = "CategoryName asc, ";
-            sidx = sidx.Replace(desc, "");
+            string groupSortPrefix = "CategoryName asc, ";
+            sidx = sidx.Replace(groupSortPrefix, "");
             int _totalRecords = ProductsBase.GetRecordCount();
             int startRowIndex = (page * rows) - rows;
             var lstProducts = ProductsBase.SelectSkipAndTake(rows, startRowIndex, sidx + " " + sord, true);
@@ -812,8 +812,8 @@ namespace NwndEntFwk.Controllers.Base
 
         public IActionResult GridDataTotalsGroupedBySupplierID(string sidx, string sord, int page, int rows)
         {
-            string desc = "CompanyName asc, ";
-            sidx = sidx.Replace(desc, "");
+            string groupSortPrefix = "CompanyName asc, ";
+            sidx = sidx.Replace(groupSortPrefix, "");
             int _totalRecords = ProductsBase.GetRecordCount();
             int startRowIndex = (page * rows) - rows;
             var lstProducts = ProductsBase.SelectSkipAndTake(rows, startRowIndex, sidx + " " + sord, true);
@@ -860,8 +860,8 @@ namespace NwndEntFwk.Controllers.Base
 
         public IActionResult GridDataTotalsGroupedByCategoryID(string sidx, string sord, int page, int rows)
         {
-            string desc = "CategoryName asc, ";
-            sidx = sidx.Replace(desc, "");
+            string groupSortPrefix = "CategoryName asc, ";
+            sidx = sidx.Replace(groupSortPrefix, "");
             int _totalRecords = ProductsBase.GetRecordCount();
             int startRowIndex = (page * rows) - rows;
             var lstProducts = ProductsBase.SelectSkipAndTake(rows, startRowIndex, sidx + " " + sord, true);
