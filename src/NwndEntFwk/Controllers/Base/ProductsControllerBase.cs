@@ -9,7 +9,6 @@ using NwndEntFwkAPI.BusinessObject;
 using NwndEntFwkAPI.BusinessObject.Base;
 using NwndEntFwkAPI.Domain;
 using NwndEntFwkAPI.ViewModels;
-using System.Xml.Serialization;
 
 namespace NwndEntFwk.Controllers.Base
 {
