@@ -286,12 +286,12 @@ namespace NwndEntFwk.Controllers.Base
         [HttpPost]
         public IActionResult ListInlineAdd([FromBody] CategoriesModel model)
         {
-            var param = new CategoriesViewModel
+            var viewModel = new CategoriesViewModel
             {
                 CategoriesModel = model
             };
 
-            this.AddEditCategories(param, CrudOperation.Add, true);
+            this.AddEditCategories(viewModel, CrudOperation.Add, true);
 
             return this.Json("");
         }
@@ -304,12 +304,12 @@ namespace NwndEntFwk.Controllers.Base
         [HttpPost]
         public IActionResult ListInlineUpdate([FromBody] CategoriesModel model)
         {
-            var param = new CategoriesViewModel
+            var viewModel = new CategoriesViewModel
             {
                 CategoriesModel = model
             };
 
-            this.AddEditCategories(param, CrudOperation.Update, true);
+            this.AddEditCategories(viewModel, CrudOperation.Update, true);
 
             return this.Json("");
         }
