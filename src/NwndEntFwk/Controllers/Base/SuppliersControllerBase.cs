@@ -249,10 +249,6 @@ namespace NwndEntFwk.Controllers.Base
             return View(viewModel);
         }
 
-        #endregion // ListCrud
-
-        #region ListSearch
-
         // POST: Suppliers/ListCrud
         [HttpPost]
         [ValidateAntiForgeryToken]
@@ -280,6 +276,10 @@ namespace NwndEntFwk.Controllers.Base
 
             return View(viewModelToSend);
         }
+
+        #endregion // ListCrud
+
+        #region ListSearch
 
         // GET: Suppliers/ListSearch
         public IActionResult ListSearch()
